@@ -65,10 +65,10 @@ public class Player : MonoBehaviour
 
     private void LateUpdate()
     {
-        ChectWhereToFace();
+        CheckWhereToFace();
     }
 
-    void ChectWhereToFace()
+    void CheckWhereToFace()
     {
         Vector3 theScale = transform.localScale;
         if (velX > 0)
